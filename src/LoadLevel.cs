@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class LoadLevel : MonoBehaviour {
+
+    void Start()
+    {
+        // The Loading scene only moves straight on to Game.
+        Application.LoadLevel("Game");
+    }
+}
