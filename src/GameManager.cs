@@ -343,7 +343,7 @@ public class GameManager : MonoBehaviour
 
                 // Leaving after the final race resets all saved tournament or championship
                 // progress to 0.
-                if (TrackCarType.instance.inTournament)
+                if (TrackCarType.instance.tournamentMode)
                 {
                     PlayerPrefs.SetInt("tournamentFinalScore", 0);
                     PlayerPrefs.SetInt("tournamentTrackGoal", 0);
@@ -351,7 +351,7 @@ public class GameManager : MonoBehaviour
                     PlayerPrefs.SetInt("inTournament", 0);
                 }
 
-                if (TrackCarType.instance.inChampionship)
+                if (TrackCarType.instance.championshipMode)
                 {
                     PlayerPrefs.SetInt("championshipFinalScore", 0);
                     PlayerPrefs.SetInt("championshipTrackGoal", 0);
@@ -523,6 +523,8 @@ public class GameManager : MonoBehaviour
 
 	public void Start()
 	{
+		Init();
+
 		// langFolder picks the folder suffix for the localized clips. It has to be set before
 		// Update loads any of them.
 		switch (language) {
@@ -538,10 +540,10 @@ public class GameManager : MonoBehaviour
 
 		}
 
-        if (TrackCarType.instance.inTournament)
+        if (TrackCarType.instance.tournamentMode)
             PlayerPrefs.SetInt("inTournament", 1);
 
-        else if (TrackCarType.instance.inChampionship)
+        else if (TrackCarType.instance.championshipMode)
             PlayerPrefs.SetInt("inChampionship", 1);
     }
 

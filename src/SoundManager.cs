@@ -178,5 +178,12 @@ public class SoundManager : MonoBehaviour
 		LoadFile();
 		instance = this;
 	}
+	
+	void Start ()
+	{
+		// TrackGenerator has named the road pieces in its own Start, which runs first.
+		CreateSounds();
+		CreateAmbientSound();
+	}
 
 }
