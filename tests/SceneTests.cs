@@ -1,0 +1,35 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class SceneTests : Play
+{
+	[Fact]
+	public void IntroWaitsForItsClipThenLoadsTheRace ()
+	{
+		Engine.LoadScene("Intro");
+		Wait(0.4);
+		Assert.False(Printed("scene Loading"));
+		Wait(0.3);
+		Assert.Equal(new[] { "scene Intro", "play Music/intro @Intro", "scene Loading", "scene Game" }, Engine.lines.Take(4));
+	}
+
+	[Fact]
+	public void OptionsEnableTheDebugMenuOnlyForOn ()
+	{
+		Engine.LoadScene("Menu");
+		Assert.False(Camera.main.GetComponent<DebugMenu>().enabled);
+		Resources.Register("_OptionsTxt/options", new TextAsset("debugMenu:on"));
+		Engine.LoadScene("Menu");
+		Assert.True(Camera.main.GetComponent<DebugMenu>().enabled);
+	}
+
+	[Fact]
+	public void GameStartsFullScreenAtTheDisplaysResolution ()
+	{
+		Engine.display = new Resolution { width = 1280, height = 720 };
+		Engine.LoadScene("Menu");
+		Engine.Frame();
+		Assert.True(Printed("resolution 1280x720 fullscreen"));
+	}
+}
