@@ -83,7 +83,6 @@ namespace UnityEngine
 		internal Component Add (Component c)
 		{
 			c.gameObject = this;
-			c.destroyed = false;
 			components.Add(c);
 			if (c is MonoBehaviour b)
 			{
