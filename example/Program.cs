@@ -10,7 +10,7 @@ public static class Program
 {
 	public static void Main (string[] args)
 	{
-		Scenes.Register();
+		Scenes.Register(args.Length > 1 ? args[1] : "English");
 		Engine.Reset();
 		Engine.LoadScene(args.Length > 0 ? args[0] : "Menu");
 		string line;

@@ -4,8 +4,12 @@ using UnityEngine;
 
 public static class Scenes
 {
-	public static void Register ()
+	// The language that the scene files set in the MenuManager's and GameManager's inspectors.
+	static string language;
+
+	public static void Register (string language = "English")
 	{
+		Scenes.language = language;
 		Engine.scenes["Menu"] = Menu;
 		Engine.scenes["Loading"] = Loading;
 		Engine.scenes["Intro"] = Intro;
@@ -43,7 +47,7 @@ public static class Scenes
 		Add<OptionsManager>("OptionsManager");
 		Add<OnGameStart>("OnGameStart");
 		// gameType stays BackerDemo, the default: the edition check.
-		Sound("MenuManager").gameObject.AddComponent<MenuManager>();
+		Sound("MenuManager").gameObject.AddComponent<MenuManager>().language = System.Enum.Parse<MenuManager.Language>(language);
 	}
 
 	public static void Loading ()
@@ -70,6 +74,7 @@ public static class Scenes
 		// Before GameManager, which clears the four-finger tap at the end of its Update.
 		Sound("BackgroundMusic", "Music/race").gameObject.AddComponent<MusicManager>();
 		GameManager game = Add<GameManager>("GameManager");
+		game.language = System.Enum.Parse<GameManager.Language>(language);
 		game.engineSound = Sound("EngineSound").gameObject;
 		game.dirtSound = Sound("DirtSound").gameObject;
 		game.dirtSoundMud = Sound("DirtSoundMud").gameObject;

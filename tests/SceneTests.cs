@@ -32,4 +32,24 @@ public class SceneTests : Play
 		Engine.Frame();
 		Assert.True(Printed("resolution 1280x720 fullscreen"));
 	}
+
+	[Fact]
+	public void ItalianScenesSpeakTheBareSfxItClips ()
+	{
+		Scenes.Register("Italian");
+		Engine.LoadScene("Menu");
+		Engine.Frame();
+		Wait(1.1);
+		Press(KeyCode.Return);
+		Wait(2.2);
+		Assert.Equal(MenuManager.Phase.MainPhase, menu.phase);
+		Assert.Equal(new[] { "voiceover", "headphones", "welcome", "menu_instructions", "single_race" }.Select(clip => "play Sfx-it/Menu/" + clip + " @MenuManager"),
+			Engine.lines.Where(l => l.EndsWith("@MenuManager")));
+
+		Race(1);
+		game.carStatus = GameManager.CarStatus.Drive;
+		PressEach(KeyCode.Escape, KeyCode.Escape);
+		GameObject.Find("GameManager").SendMessage("YouWin");
+		Assert.True(Printed("play Sfx-it/pause @PauseMenu") && Printed("play Sfx-it/race_finished @AudioManager"));
+	}
 }
