@@ -16,7 +16,7 @@ public class CarLoader : MonoBehaviour
 	void Awake ()
 	{
 		TextAsset txtDataFile = (TextAsset)Resources.Load("_CarsTxt/cars", typeof(TextAsset));	//Read the file.
-		string[] lineArray = txtDataFile.text.Split("\n"[0]);
+		string[] lineArray = txtDataFile.text.TrimEnd().Split("\n"[0]);
 		
 		carTopSpeed = new string[lineArray.Length];
 		carAcceleration = new string[lineArray.Length];

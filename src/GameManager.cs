@@ -101,9 +101,10 @@ public class GameManager : MonoBehaviour
 	void Update()
 	{
 		// touchHold stops a finger that is still held from starting a second check after the first
-		// one ends.
+		// one ends, and from adding counts that no check will read.
 		if (Input.touchCount > 0) {
-			lastInputs.Add (Input.touchCount);
+			if (touchPress || !touchHold)
+				lastInputs.Add (Input.touchCount);
 			if (!touchPress && !touchHold) {
 				StartCoroutine (CheckTaps ());
 				touchPress = true;
@@ -144,7 +145,8 @@ public class GameManager : MonoBehaviour
 
 		if (carStatus != CarStatus.Finish) 
 		{
-			if (Input.anyKey && (Input.GetAxis("Joystick X") >= 0.1f))
+			timeWithoutInput += Time.deltaTime;
+			if (Input.anyKey || Mathf.Abs(Input.GetAxis("Joystick X")) >= 0.1f)
 				timeWithoutInput = 0;
 		}
 

@@ -517,14 +517,14 @@ public class MenuManager : MonoBehaviour
                         {
                             if (Input.GetKey(KeyCode.LeftShift))
                             {
-                                // In non-Full builds, Shift+Tab on BuyGame goes to BuyGame again.
+                                // In non-Full builds, Shift+Tab on BuyGame goes back to Credits.
                                 switch (gameType)
                                 {
                                     case GameType.Full:
                                         GoNextMain(MainPhase.SingleRace);
                                         break;
                                     default:
-                                        GoNextMain(MainPhase.BuyGame);
+                                        GoNextMain(MainPhase.Credits);
                                         break;
                                 }
                             }
@@ -634,9 +634,10 @@ public class MenuManager : MonoBehaviour
                             GoNextChampionship(ChampionshipPhase.New);
                         }
                         // A resumed championship skips vehicle selection as well. The saved car is
-                        // restored in GoToLevel.
+                        // restored in GoToLevel, and is the vehicle that ConfirmVehicle describes.
                         if (Input.GetKeyDown(KeyCode.Space) || Input.GetKeyDown(KeyCode.Return) || lastTapNum == 2)
                         {
+                            vehiclePhase = PlayerPrefs.GetInt("championshipCar", 0) + 1;
                             newChampionship = false;
                             said = false;
                             phase = Phase.StartRace;
@@ -733,13 +734,12 @@ public class MenuManager : MonoBehaviour
                             {
                                 if (Input.GetKey(KeyCode.LeftShift))
                                 {
-                                    // Shift from 11 lands on 8, because the check below then sees
-                                    // 8 and not a value under 2.
+                                    // Shift from 11 lands on 8.
                                     if (selCircuitPhase == 11)
                                     {
                                         selCircuitPhase = 8;
                                     }
-                                    if (selCircuitPhase < 2)
+                                    else if (selCircuitPhase < 2)
                                     {
                                         selCircuitPhase = 11;
                                     }
@@ -1112,8 +1112,12 @@ public class MenuManager : MonoBehaviour
                 break;
 
             case Phase.MotorSound:
-                // The engine preview runs until the rumble coroutine sets waitForMotorSound.
-                StartCoroutine("VehicleMotorRumble");
+                // The engine preview runs until the rumble coroutine sets waitForMotorSound. It starts
+                // once: the coroutine sets engineDecreasePitch, and ConfirmVehicle clears it.
+                if (!engineDecreasePitch)
+                {
+                    StartCoroutine("VehicleMotorRumble");
+                }
 
                 if (waitForMotorSound)
                 {

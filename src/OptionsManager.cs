@@ -21,12 +21,12 @@ public class OptionsManager : MonoBehaviour
 		
 		string[] lineArray = txtFile.Split("\n"[0]);
 		
-		// The first line is read as "name:value". Only an exact "on" after the colon enables the
-		// menu, and anything else disables it.
+		// The first line is read as "name:value". Only "on" after the colon, its line end aside,
+		// enables the menu, and anything else disables it.
 		string[] categoryIndex = lineArray[0].ToString().Split(":"[0]);
 
 		
-		if (categoryIndex[1] == "on")
+		if (categoryIndex[1].TrimEnd() == "on")
 		{
 			Camera.main.GetComponent<DebugMenu>().enabled = true;
 

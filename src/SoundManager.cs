@@ -42,9 +42,10 @@ public class SoundManager : MonoBehaviour
 		TextAsset txtDataFile = (TextAsset)Resources.Load("_TracksSoundsTxt/tracksound" + TrackCarType.instance.trackNum, typeof(TextAsset));	//Read the file.	
 		txtFile = txtDataFile.text;
 		
-		string[] lineArray = txtFile.Split("\n"[0]);
+		string[] lineArray = txtFile.TrimEnd().Split("\n"[0]);
 		
-		// The first line is skipped as a header, so a file split into 4 lines gives 3 entries.
+		// The first line is skipped as a header, so a file split into 4 lines gives 3 entries. A line
+		// end after the last entry is trimmed first, so it makes no empty entry.
 		arraySize = lineArray.Length - 1;
 		
 		blockPos = new int[arraySize];

@@ -30,7 +30,7 @@ public class TrackLoader : MonoBehaviour
 		TextAsset txtDataFile = (TextAsset)Resources.Load("_TracksTxt/track" + TrackCarType.instance.trackNum, typeof(TextAsset));	//Read the file.	
 		txtFile = txtDataFile.text;
 		
-		string[] lineArray = txtFile.Split("\n"[0]);
+		string[] lineArray = txtFile.TrimEnd().Split("\n"[0]);
 		tracks = new string[lineArray.Length - 1];
 
 		//Get configuration parameters

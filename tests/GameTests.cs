@@ -26,6 +26,9 @@ public class GameTests : Play
 	public void RaceSetUpChainsTheRoadAndPlacesItsSounds ()
 	{
 		// Track 2: Windy1, Desert; Birds at 12 on the left, River at 42 on the right, Crowd at 72 in the middle.
+		// Its data files end with a line end here, as most text files do.
+		foreach (string file in new[] { "_CarsTxt/cars", "_TracksTxt/track2", "_TracksSoundsTxt/tracksound2" })
+			Resources.Register(file, new TextAsset(((TextAsset)Resources.Load(file)).text + "\n"));
 		Race(2);
 		Assert.All(new Array[] { game.trackType, game.trackDegree, game.trackAltitude, game.roadActualDegree, game.roadDegreeCar }, a => Assert.Equal(90, a.Length));
 		Assert.Equal("Skyboxes/Windy1", RenderSettings.skybox.name);
@@ -140,8 +143,10 @@ public class GameTests : Play
 		Assert.Equal(1, Time.timeScale);
 		Assert.False(Source("EngineSound").mute);
 
-		// Taps wait in real time, so they work while time stands still.
-		Tap(3);
+		// Taps wait in real time, so they work while time stands still. Three fingers held for half a
+		// second are one tap, and leave no count behind for the next.
+		for (int i = 0; i < 30; i++)
+			Tap(3);
 		Wait(0.3);
 		Assert.Equal(0, Time.timeScale);
 		Tap(1);

@@ -80,7 +80,7 @@ public class MenuTests : Play
 		PressEach(Tab, Return);
 		Wait(6);
 		var said = Said();
-		Assert.Equal(new[] { "vehicle0", "vehicle1", "vehicle2", "vehicle9", "CarSfx/engine8" }, said.Take(5));
+		Assert.Equal(new[] { "vehicle0", "vehicle1", "vehicle2", "vehicle9", "CarSfx/engine8", "confirm_vehicle" }, said.Take(6));
 		Assert.Equal(new[] { "confirm_vehicle", "description", "VehicleType/top_speed", "VehicleType/low", "VehicleType/acceleration", "VehicleType/low",
 			"VehicleType/maneuverability", "VehicleType/medium", "confirm_vehicle" }, said.SkipWhile(s => s != "confirm_vehicle"));
 
@@ -152,12 +152,17 @@ public class MenuTests : Play
 		PlayerPrefs.SetInt("championshipTrack", 7);
 		PlayerPrefs.SetInt("championshipCar", 4);
 		MainList(full: true);
-		PressEach(Tab, Tab, Return, Return, Return);
+		// Back from the start prompt, the description is of the saved car: vehicle 5 is medium, medium and high.
+		PressEach(Tab, Tab, Return, Return, Escape, Tab, Return);
+		Wait(6);
+		PressEach(Return, Return);
 		Wait(3);
 		Press(Return);
 		Wait(1.5);
 		Assert.True(Printed("scene Game"));
-		Assert.Equal(new[] { "tournament", "championship", "resume_championship", "resume_championship_start" }, Said().Take(4));
+		Assert.Equal(new[] { "tournament", "championship", "resume_championship", "resume_championship_start", "confirm_vehicle", "description",
+			"VehicleType/top_speed", "VehicleType/medium", "VehicleType/acceleration", "VehicleType/medium", "VehicleType/maneuverability", "VehicleType/high",
+			"confirm_vehicle" }, Said().Take(13));
 		Assert.Equal((7, 4), (TrackCarType.instance.trackNum, TrackCarType.instance.carNum));
 	}
 
