@@ -97,27 +97,27 @@ public class TrackGenerator : MonoBehaviour
 				
 		for( int i=0; i<GameManager.instance.trackType.Length; i++)	// BUILD	
 		{
-			string approved;
+			string prefabName;
 			
 			switch ( GameManager.instance.trackType[i])	
 			{
 				case GameManager.RoadType.GoStraight:
-					approved = "RoadStraight";
+					prefabName = "RoadStraight";
 					break;
 				case GameManager.RoadType.TurnLeft:
 					switch ( GameManager.instance.trackDegree[i])	
 					{
 						case GameManager.RoadDegree.Hard:
-							approved = "RoadTurnLeft90";
+							prefabName = "RoadTurnLeft90";
 							break;
 						case GameManager.RoadDegree.Medium:
-							approved = "RoadTurnLeft60";
+							prefabName = "RoadTurnLeft60";
 							break;
 						case GameManager.RoadDegree.Low:
-							approved = "RoadTurnLeft30";
+							prefabName = "RoadTurnLeft30";
 							break;
 						default:
-							approved = "RoadTurnLeft90";
+							prefabName = "RoadTurnLeft90";
 							break;
 					}
 					break;
@@ -125,28 +125,28 @@ public class TrackGenerator : MonoBehaviour
 					switch ( GameManager.instance.trackDegree[i])	
 					{
 						case GameManager.RoadDegree.Hard:
-							approved = "RoadTurnRight90";
+							prefabName = "RoadTurnRight90";
 							break;
 						case GameManager.RoadDegree.Medium:
-							approved = "RoadTurnRight60";
+							prefabName = "RoadTurnRight60";
 							break;
 						case GameManager.RoadDegree.Low:
-							approved = "RoadTurnRight30";
+							prefabName = "RoadTurnRight30";
 							break;
 						default:
-							approved = "RoadTurnRight90";
+							prefabName = "RoadTurnRight90";
 							break;
 					}
 					break;
 				default:
-					approved = "RoadStraight";
+					prefabName = "RoadStraight";
 					break;
 			}
 			
 			// The prefab names must exist under Resources/Prefabs. A straight piece ignores its
 			// degree.
-			GameObject PrefabDemonstration = Resources.Load("Prefabs/" + approved) as GameObject;		
-			roadPrefab[i] = GameObject.Instantiate(PrefabDemonstration);		
+			GameObject roadPiecePrefab = Resources.Load("Prefabs/" + prefabName) as GameObject;		
+			roadPrefab[i] = GameObject.Instantiate(roadPiecePrefab);		
 			
 			if(i > 0)
 			{
