@@ -681,7 +681,7 @@ public class MenuManager : MonoBehaviour
                     if (tournamentMode)
                     {
                         tournamentPhase = TournamentPhase.New;
-                        GoPhaseFixChamp(Phase.TournamentPhase);
+                        GoPhaseFixTournament(Phase.TournamentPhase);
                     }
                     else
                     {
@@ -813,10 +813,10 @@ public class MenuManager : MonoBehaviour
             case Phase.SelCircuit2Phase:
                 // The nation and track numbers are joined as digits, only to name the clip. Nation
                 // 3, track 2 gives 32, and nation 11, track 1 gives 111.
-                int phaseImp = int.Parse(String.Empty + selCircuitPhase + selCircuit2Phase);
+                int circuitClipNum = int.Parse(String.Empty + selCircuitPhase + selCircuit2Phase);
                 // The last digit is "0" only while no track has been chosen yet, for example
                 // nation 1 with track 0 gives 10. That case plays the generic prompt.
-                string impBit = phaseImp.ToString().Substring(phaseImp.ToString().Length - 1, 1);
+                string trackDigit = circuitClipNum.ToString().Substring(circuitClipNum.ToString().Length - 1, 1);
 
                 if (Input.GetKeyDown(KeyCode.Escape) || lastTapNum == 3)
                 {
@@ -828,14 +828,14 @@ public class MenuManager : MonoBehaviour
 
                 if (!said)
                 {
-                    if (impBit == "0")
+                    if (trackDigit == "0")
                     {
                         object[] parameters = { "InternalCircuits/0", 0 };
                         StartCoroutine("SayClip", parameters);
                     }
                     else
                     {
-                        object[] parameters = { "InternalCircuits/" + phaseImp, 0 };
+                        object[] parameters = { "InternalCircuits/" + circuitClipNum, 0 };
                         StartCoroutine("SayClip", parameters);
                     }
                 }
@@ -1568,7 +1568,7 @@ public class MenuManager : MonoBehaviour
     /// Same pattern as GoPhaseFix. It speaks new_tournament because its one caller returns to
     /// TournamentPhase.New.
     /// </summary>
-    void GoPhaseFixChamp(Phase _phase)
+    void GoPhaseFixTournament(Phase _phase)
     {
         object[] parameters = { "new_tournament", 3 };
         StartCoroutine("SayClip", parameters);
