@@ -85,12 +85,9 @@ public class GameManager : MonoBehaviour
 	public IEnumerator CheckTaps()
 	{
 		yield return StartCoroutine (CoroutineUtil.WaitForRealSeconds (0.2f));
-		int[] inputNum = new int[lastInputs.Count];
-		for (int i = 0; i < lastInputs.Count; i++)
-			inputNum [i] = lastInputs [i];
 		// lastInputs is never empty here, because the coroutine is only started on a frame that
 		// has just added a touch count.
-		lastTapNum = Mathf.Max (inputNum);
+		lastTapNum = Mathf.Max (lastInputs.ToArray ());
 		Debug.Log (lastTapNum);
 		lastInputs.Clear ();
 		// Clearing touchPress lets the next touch start a new check; touchHold stays set until all
@@ -114,8 +111,8 @@ public class GameManager : MonoBehaviour
 			touchHold = false;
 
 		// Whole minutes and seconds of race time; for example, 135.7 s gives 2 and 15.
-		raceMin = int.Parse(Mathf.Floor(instance.raceTime / 60).ToString());
-		raceSec = int.Parse(Mathf.Floor(instance.raceTime % 60).ToString());
+		raceMin = Mathf.FloorToInt(instance.raceTime / 60);
+		raceSec = Mathf.FloorToInt(instance.raceTime % 60);
 
 		// Every road piece is worth 7 points, and elapsed seconds and damage are subtracted. With
 		// 90 pieces, 200 s and 30 damage the score is 630 - 200 - 30 = 400. The result can go

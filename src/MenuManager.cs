@@ -178,8 +178,7 @@ public class MenuManager : MonoBehaviour
         // Touch input is read as a finger count. Counts are collected for 0.2 s and the highest
         // one is kept. So 1 finger means next, 2 means select and 3 means back. A gesture sampled
         // as 1, 2, 2 becomes 2, which is select.
-        int lastTap = Mathf.Max(lastInputs.ToArray());
-        lastTapNum = lastTap;
+        lastTapNum = Mathf.Max(lastInputs.ToArray());
         // Clearing the list lets the next touch start a new 0.2 s window.
         lastInputs.Clear();
         touchPress = false;
@@ -315,8 +314,7 @@ public class MenuManager : MonoBehaviour
 
                 if(!said)
                 {
-                    string clipName = "menu_instructions";
-                    object[] parameters = { clipName, nextPhase, 2 };
+                    object[] parameters = { "menu_instructions", nextPhase, 2 };
                     StartCoroutine("SayClipAndGoNext", parameters);
                 }
                 if (Input.GetKeyDown(KeyCode.Space) || Input.GetKeyDown(KeyCode.Return) || lastTapNum == 2)
@@ -693,7 +691,7 @@ public class MenuManager : MonoBehaviour
                 {
                     // selCircuitPhase 0 is the "choose a circuit" prompt before any choice. Values
                     // from 1 upward name the nation clip.
-                    object[] parameters = { "Circuits/" + selCircuitPhase.ToString(), 0 };
+                    object[] parameters = { "Circuits/" + selCircuitPhase, 0 };
                     StartCoroutine("SayClip", parameters);
                 }
 
@@ -1399,11 +1397,11 @@ public class MenuManager : MonoBehaviour
             // A count other than 0 picks a random "_n" suffix. Random.Range with int arguments
             // leaves out the upper bound, so a count of 3 loads one of clipName_0, clipName_1 and
             // clipName_2. A count of 0 loads the bare name.
-            if (parameters[2].ToString() != "0")
+            if ((int)parameters[2] != 0)
             {
                 if (clipName != "menu_instructions_mob")
                 {
-                    clip = Resources.Load("Sfx" + langFolder + "/Menu/" + clipName + "_" + UnityEngine.Random.Range(0, int.Parse(parameters[2].ToString()))) as AudioClip;
+                    clip = Resources.Load("Sfx" + langFolder + "/Menu/" + clipName + "_" + UnityEngine.Random.Range(0, (int)parameters[2])) as AudioClip;
                 }
                 else
                 {
@@ -1451,9 +1449,9 @@ public class MenuManager : MonoBehaviour
         AudioClip clip;
         if (language == Language.English)
         {
-            if (parameters[1].ToString() != "0")
+            if ((int)parameters[1] != 0)
             {
-                clip = Resources.Load("Sfx" + langFolder + "/Menu/" + parameters[0] + "_" + UnityEngine.Random.Range(0, int.Parse(parameters[1].ToString()))) as AudioClip;
+                clip = Resources.Load("Sfx" + langFolder + "/Menu/" + parameters[0] + "_" + UnityEngine.Random.Range(0, (int)parameters[1])) as AudioClip;
             }
             else
             {
@@ -1895,7 +1893,6 @@ public class MenuManager : MonoBehaviour
     /// </summary>
     float SayType(string type)
     {
-        float clipLenght;
         AudioClip clip = Resources.Load("Sfx" + langFolder + "/Menu/" + type) as AudioClip;
         GetComponent<AudioSource>().clip = clip;
 
@@ -1904,9 +1901,7 @@ public class MenuManager : MonoBehaviour
             GetComponent<AudioSource>().Play();
         }
 
-        clipLenght = clip.length;
-
-        return clipLenght;
+        return clip.length;
     }
 
     float MotorSound(string type)

@@ -23,7 +23,7 @@ public class OptionsManager : MonoBehaviour
 		
 		// The first line is read as "name:value". Only "on" after the colon, its line end aside,
 		// enables the menu, and anything else disables it.
-		string[] categoryIndex = lineArray[0].ToString().Split(":"[0]);
+		string[] categoryIndex = lineArray[0].Split(":"[0]);
 
 		
 		if (categoryIndex[1].TrimEnd() == "on")

@@ -60,7 +60,7 @@ public class SoundManager : MonoBehaviour
 			// Each entry line must hold six comma-separated fields in this order: position, clip
 			// name, side distance, max distance, volume percent and side. int.Parse throws on a
 			// non-numeric field.
-			string[] categoryIndex = lineArray[i + 1].ToString().Split(","[0]);
+			string[] categoryIndex = lineArray[i + 1].Split(","[0]);
 
 			blockPos[i] = int.Parse(categoryIndex[0]);
 			blockFile[i] = categoryIndex[1];

@@ -34,7 +34,7 @@ public class TrackLoader : MonoBehaviour
 		tracks = new string[lineArray.Length - 1];
 
 		//Get configuration parameters
-		string[] categoryIndex = lineArray[0].ToString().Split(","[0]);
+		string[] categoryIndex = lineArray[0].Split(","[0]);
 		
 		// The file order is length, mud, ground level, propriety, category, which differs from the
 		// order the fields are declared in.
@@ -46,7 +46,7 @@ public class TrackLoader : MonoBehaviour
 		
 		for(int i=0;i < lineArray.Length - 1;i++)
 		{
-			string[] arrayIndex = lineArray[i + 1].ToString().Split(":"[0]);
+			string[] arrayIndex = lineArray[i + 1].Split(":"[0]);
 			tracks[i] = arrayIndex[1];
 		}
 		

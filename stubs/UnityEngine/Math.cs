@@ -50,7 +50,7 @@ namespace UnityEngine
 	public static class Mathf
 	{
 		public static int Max (params int[] values) => values.Max();
-		public static float Floor (float f) => (float)Math.Floor(f);
+		public static int FloorToInt (float f) => (int)Math.Floor(f);
 		public static float Abs (float f) => Math.Abs(f);
 		public static int RoundToInt (float f) => (int)Math.Round(f);
 	}
