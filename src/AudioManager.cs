@@ -40,12 +40,11 @@ public class AudioManager : MonoBehaviour
 	/// </summary>
 	void Say (string clipName, int variants)
 	{
-		string langFolder = GameManager.instance.language == GameManager.Language.Italian ? "-it" : "-en";
 		if (variants != 0 && GameManager.instance.language == GameManager.Language.English)
 		{
 			clipName += "_" + Random.Range(0, variants);
 		}
-		GetComponent<AudioSource>().clip = Resources.Load("Sfx" + langFolder + "/" + clipName) as AudioClip;
+		GetComponent<AudioSource>().clip = Resources.Load("Sfx" + GameManager.instance.langFolder + "/" + clipName) as AudioClip;
 		GetComponent<AudioSource>().Play();
 	}
 

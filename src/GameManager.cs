@@ -507,7 +507,7 @@ public class GameManager : MonoBehaviour
         SkyboxManager.instance.ApplySkybox();
     }
 
-	private string langFolder;
+	public string langFolder;
 	void Awake() {
 
 		if (Application.platform != RuntimePlatform.OSXEditor)
